@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component that Road uses to find its tiles.
+/// </summary>
+public class RoadTile : MonoBehaviour
+{
+}

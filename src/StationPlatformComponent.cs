@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for platform objects.
+/// </summary>
+public class StationPlatformComponent : MonoBehaviour
+{
+		
+}
