@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+public class DistanceSitSpot
+{
+    public float distance;
+    public SitSpot spot;
+}
+
 /// <summary>
 /// Holds the seats in its children and hands out the nearest free one.
 /// </summary>

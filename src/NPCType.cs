@@ -1,0 +1,5 @@
+public enum NPCType
+{
+    NPC_1,
+    NPC_2
+}
