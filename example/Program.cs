@@ -171,7 +171,7 @@ public static class Program
             for (Type t = component.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    s.Append("    ").Append(f.Name.Replace("<", "").Replace(">k__BackingField", "")).Append(" = ").AppendLine(Format(f.GetValue(component)));
+                    if (!f.Name.StartsWith("<")) s.Append("    ").Append(f.Name).Append(" = ").AppendLine(Format(f.GetValue(component)));
                 foreach (PropertyInfo p in t.GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                     if (p.GetIndexParameters().Length == 0 && p.GetMethod != null && !p.GetMethod.IsStatic && !p.Name.StartsWith("transform") && !p.Name.StartsWith("gameObject"))
                         s.Append("    ").Append(p.Name).Append(" = ").AppendLine(Format(Property(p, component)));

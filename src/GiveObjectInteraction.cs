@@ -34,11 +34,4 @@ public class GiveObjectInteraction : TextInteraction
     {
         m_objectGiven = true;
     }
-
-    protected override void Hide()
-    {
-        base.Hide();
-        // Resetting m_hided keeps the distance and key checks active after the dialogue closes.
-        m_hided = false;
-    }
 }
