@@ -40,6 +40,10 @@ public static class Program
             string answer = Command(words[0], words.Skip(1).ToArray());
             return (answer == null ? "" : answer + "\n") + Screen();
         }
+        catch (TargetInvocationException e)
+        {
+            return line + " threw " + e.InnerException;
+        }
         catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is KeyNotFoundException)
         {
             return "cannot run '" + line + "': " + e.Message;

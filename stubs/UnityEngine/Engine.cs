@@ -80,8 +80,7 @@ namespace UnityEngine
 
         internal static void QueueDestroy(Object obj)
         {
-            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go && !s_destroyQueue.Contains(go)) s_destroyQueue.Add(go);
+            if (obj is GameObject go && go && !s_destroyQueue.Contains(go)) s_destroyQueue.Add(go);
         }
 
         static void FlushDestroyed()

@@ -282,7 +282,7 @@ namespace UnityEngine
 
         static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsNotSerialized || f.IsInitOnly) return false;
+            if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsInitOnly) return false;
             if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) return false;
             return IsSerializable(f.FieldType);
         }
@@ -293,7 +293,7 @@ namespace UnityEngine
             if (t.Assembly == typeof(object).Assembly && !t.IsGenericType) return false;
             if (t.IsArray) return IsSerializable(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(t.GetGenericArguments()[0]);
-            return !t.IsGenericType && t.IsSerializable;
+            return !t.IsGenericType && (t.Attributes & TypeAttributes.Serializable) != 0;
         }
 
         static object CopyValue(object value, Dictionary<object, object> map)
