@@ -15,7 +15,6 @@ public abstract class Play
     {
         ((HashSet<NPCType>)typeof(NPC).GetField("npcsOnTrain", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         Scene.Load();
-        Engine.Frame();
     }
 
     /// <summary>
