@@ -61,7 +61,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Unloads the scene and sets time, input and quit back, so a new scene starts afresh.
+        /// Unloads the scene and sets game time, input and quit back, so a new scene starts afresh;
+        /// the real time since start-up goes on.
         /// </summary>
         public static void Reset()
         {
@@ -171,7 +172,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            deltaTime = time = realtimeSinceStartup = 0f;
+            deltaTime = time = 0f;
             timeScale = 1f;
         }
     }
