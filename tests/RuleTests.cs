@@ -207,6 +207,22 @@ public class RuleTests : Play
 
     // The nearest free seat is handed out, none when all are taken; a seat frees itself 180 s after Occupy.
     [Fact]
+    public void WanderPointsStayInsideTheAreaAtItsHeight()
+    {
+        QuadArea area = Component<QuadArea>("WanderArea");
+        for (int i = 0; i < 200; i++)
+        {
+            Vector3 p = area.GetRandomPoint(), q = area.GetRandomPointInRadius(new Vector3(9, 5, -4.5f), 3);
+            Assert.InRange(p.x, -10, 10);
+            Assert.InRange(p.z, -8, -4);
+            Assert.InRange(q.x, 6, 10);
+            Assert.InRange(q.z, -7.5f, -4);
+            Assert.Equal(1, q.y);
+        }
+        Assert.Equal(new Vector3(10, 1, -8), area.LimitWithBounds(new Vector3(15, 7, -20)));
+    }
+
+    [Fact]
     public void SeatsGiveTheNearestFreeOneNoneWhenFullAndFreeThemselvesAfter180Seconds()
     {
         var probe = new GameObject("Probe");
