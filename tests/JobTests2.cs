@@ -81,7 +81,7 @@ public class JobTests2 : Play
         Engine.Frame();
         Assert.InRange((float)Var("Blob1", "lastWanderTime"), Time.time, Time.time + 5f);
         Transform wagon1 = Object("Wagon1").transform;
-        FrameUntil(() => Var("Blob1", "targetVagon") == wagon1, 200);
+        FrameUntil(() => ReferenceEquals(Var("Blob1", "targetVagon"), wagon1), 200);
         for (int i = 0; i < 120; i++)
         {
             Engine.Frame();
