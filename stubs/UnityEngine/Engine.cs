@@ -94,7 +94,7 @@ namespace UnityEngine
                 go.transform.SetParent(null, true);
                 var all = go.Hierarchy().ToList();
                 foreach (GameObject g in all) g.m_active = false;
-                foreach (GameObject g in all) RefreshHierarchy(g);
+                RefreshHierarchy(go);
                 foreach (GameObject g in all)
                     foreach (Behaviour b in g.components.OfType<Behaviour>().ToList())
                         if (b.awake) Send(b, "OnDestroy");

@@ -114,14 +114,20 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            Component component = Attach(type);
+            if (component is Behaviour behaviour) Engine.Refresh(behaviour);
+            return component;
+        }
+
+        /// <summary>
+        /// A new component of the type, registered with the engine but not yet enabled.
+        /// </summary>
+        internal Component Attach(Type type)
+        {
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
             components.Add(component);
-            if (component is Behaviour behaviour)
-            {
-                Engine.behaviours.Add(behaviour);
-                Engine.Refresh(behaviour);
-            }
+            if (component is Behaviour behaviour) Engine.behaviours.Add(behaviour);
             if (component is Collider collider) Engine.colliders.Add(collider);
             return component;
         }
@@ -256,11 +262,7 @@ namespace UnityEngine
             foreach (Component c in original.components)
             {
                 if (c is Transform) continue;
-                var n = (Component)Activator.CreateInstance(c.GetType(), true);
-                n.gameObject = copy;
-                copy.components.Add(n);
-                if (n is Behaviour b) Engine.behaviours.Add(b);
-                if (n is Collider col) Engine.colliders.Add(col);
+                Component n = copy.Attach(c.GetType());
                 map[c] = n;
                 pairs.Add((c, n));
             }
