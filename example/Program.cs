@@ -78,6 +78,9 @@ public static class Program
             case "move":
                 Object(args[0]).transform.position = new Vector3(Number(args[1]), Number(args[2]), Number(args[3]));
                 return null;
+            case "load":
+                Scene.Load();
+                return null;
             case "gizmos":
                 Engine.DrawGizmos();
                 return null;
@@ -122,6 +125,11 @@ public static class Program
         if (type == typeof(GameObject)) return Object(text);
         if (typeof(Component).IsAssignableFrom(type)) return Object(text).GetComponent(type);
         if (type == typeof(string)) return text;
+        if (type == typeof(Vector3))
+        {
+            float[] xyz = text.Split(',').Select(Number).ToArray();
+            return new Vector3(xyz[0], xyz[1], xyz[2]);
+        }
         return Convert.ChangeType(Number(text), type, CultureInfo.InvariantCulture);
     }
 
@@ -202,6 +210,8 @@ public static class Program
         {
             case null:
                 return "null";
+            case Material material:
+                return material.name + " " + Format(Scene.Get(material, "m_colors")) + " " + Format(Scene.Get(material, "m_floats"));
             case UnityEngine.Object o:
                 return o ? o.name : "null (destroyed)";
             case string text:

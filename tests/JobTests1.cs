@@ -143,16 +143,14 @@ public class JobTests1 : Play
     [Fact]
     public void TicketMachineOpensTheLastStopOnlyWithAllTickets()
     {
-        Run("move Conductor -4 1 -6", "hold A 1", "press E");
+        Run("hold A 60", "press E");
         Assert.Equal("Not all tickets are collected yet.", Dialogue());
-        Component<Tickets>("Conductor").AddTicketFrom(NPCType.NPC_1);
-        Component<Tickets>("Conductor").AddTicketFrom(NPCType.NPC_2);
-        string screen = Run("move Conductor 0 1 -6", "wait 1", "move Conductor -4 1 -6", "wait 1", "press E");
+        string screen = Run(new[] { "hold D 60" }.Concat(ToHarbourMachine).ToArray());
+        Assert.Contains("[TicketsText] 2/2", screen);
         Assert.Equal("All tickets collected! The last stop is open.", Dialogue());
         Assert.Contains("[ObjectIcon] image AllTicketsIcon", screen);
-        Run("move Conductor 0 1 -6", "wait 1", "move Conductor -4 1 -6", "wait 1", "press E");
-        Assert.Null(Dialogue());
-        Assert.Contains("[StationName] Last Stop", Run("move Conductor -3 1 -3.5", "hold W 1", "press E", "wait 1"));
+        Assert.Contains("selected -", Run("wait 1"));
+        Assert.Contains("[StationName] Last Stop", Run(ToTrainMenu));
     }
 
     [Fact]
@@ -187,6 +185,7 @@ public class JobTests1 : Play
         Run("move Conductor -3 1 -3.5", "wait 1", "press E", "wait 1", "click StationList/1 SetNextStation", "wait 1");
         Assert.Equal(StationType.STATION_1, Stations.instance.nextStation);
         Assert.Equal(0, Train.position.x);
+        GameObject first = Object("Station1");
         Run("click StationList/0 SetNextStation");
         Assert.False(Object("TrainStatus").activeSelf);
         Transform station = Object("Station2(Clone)").transform;
@@ -211,7 +210,7 @@ public class JobTests1 : Play
         Assert.InRange(Train.position.x - station.position.x, -1f, 3f);
         Assert.False(Component<ParticleSystem>("Smoke").isPlaying);
         Assert.True(Component<SeaLoopSFX>("SeaLoopSFX").playing);
-        Assert.Null(Object("Station1"));
+        Assert.False(first);
     }
 
     [Fact]

@@ -149,14 +149,13 @@ public class JobTests2 : Play
         Assert.Equal((0.25f, 0.25f), (npc.meshRenderer.material.GetFloat("_Fade"), npc.skinnedMesh.material.GetFloat("_Fade")));
         Assert.Equal((1f, 1f), (body.GetFloat("_Fade"), skin.GetFloat("_Fade")));
 
-        Component<NPC>("Blob2").AddOnTrain();
-        GameObject copy = UnityEngine.Object.Instantiate(Object("Blob2"));
-        Run("wait 1");
-        Assert.False(copy);
         UnityEngine.Object.Destroy(npc.gameObject);
         GameObject target = Object("Blob1Target");
         Run("wait 1");
         Assert.False(target);
+        Run("click Blob2 AddOnTrain", "load");
+        Assert.Null(Object("Blob2"));
+        Assert.NotNull(Object("Blob1"));
     }
 
     [Fact]
@@ -186,11 +185,9 @@ public class JobTests2 : Play
     [Fact]
     public void FinalStopFreezesTheConductorAndShowsTheCredits()
     {
-        Run("click Conductor AddTicketFrom NPC_1", "click Conductor AddTicketFrom NPC_2", "move Conductor -6 1 -7.5", "wait 1", "press E");
-        Run("move Conductor -3 1 -3", "wait 1", "press E", "wait 1", "click StationList/2 SetNextStation", "wait 2800");
+        Run(ToHarbourMachine.Concat(ToTrainMenu).ToArray());
+        Run("click StationList/2 SetNextStation", "wait 2800", "hold D 45", "hold S 18", "press E");
         Assert.Equal(StationType.STATION_4, Stations.instance.currentStation);
-        Vector3 sign = Object("FinalSign").transform.position;
-        Run(FormattableString.Invariant($"move Conductor {sign.x} 1 {sign.z - 1.5f}"), "wait 1", "press E");
         Assert.True(Object("Credits").activeSelf);
         Vector3 at = Object("Conductor").transform.position;
         Run("hold W 30");

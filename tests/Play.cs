@@ -18,6 +18,21 @@ public abstract class Play
     }
 
     /// <summary>
+    /// README's session up to the ticket machine at the Harbour: Blob1's ticket at Seaside, the
+    /// ride aboard, Blob2's ticket and item, then E at the machine.
+    /// </summary>
+    protected static readonly string[] ToHarbourMachine =
+    {
+        "hold W 45", "press E", "hold S 20", "hold A 50", "hold W 14", "press E", "hold W 35", "click StationList/0 SetNextStation", "wait 2800",
+        "hold D 230", "hold W 2", "press E", "wait 12", "press E", "hold S 74", "hold A 258", "press E",
+    };
+
+    /// <summary>
+    /// From the Harbour's machine back to the train button, E, and aboard.
+    /// </summary>
+    protected static readonly string[] ToTrainMenu = { "hold D 37", "hold W 30", "press E", "hold W 35" };
+
+    /// <summary>
     /// Runs the commands and returns the screen after the last one.
     /// </summary>
     protected static string Run(params string[] commands)
