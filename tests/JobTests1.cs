@@ -145,7 +145,8 @@ public class JobTests1 : Play
     {
         Run("hold A 60", "press E");
         Assert.Equal("Not all tickets are collected yet.", Dialogue());
-        string screen = Run(new[] { "hold D 60" }.Concat(ToHarbourMachine).ToArray());
+        Run("hold D 60");
+        string screen = Run(ToHarbourMachine);
         Assert.Contains("[TicketsText] 2/2", screen);
         Assert.Equal("All tickets collected! The last stop is open.", Dialogue());
         Assert.Contains("[ObjectIcon] image AllTicketsIcon", screen);

@@ -185,7 +185,8 @@ public class JobTests2 : Play
     [Fact]
     public void FinalStopFreezesTheConductorAndShowsTheCredits()
     {
-        Run(ToHarbourMachine.Concat(ToTrainMenu).ToArray());
+        Run(ToHarbourMachine);
+        Run(ToTrainMenu);
         Run("click StationList/2 SetNextStation", "wait 2800", "hold D 45", "hold S 18", "press E");
         Assert.Equal(StationType.STATION_4, Stations.instance.currentStation);
         Assert.True(Object("Credits").activeSelf);
