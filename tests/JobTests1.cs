@@ -15,12 +15,7 @@ public class JobTests1 : Play
 
     static void Park()
     {
-        for (int i = 0; i < 3000 && !TrainComponent.instance.parked; i++) Engine.Frame();
-    }
-
-    static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < tolerance, $"{actual} is not at {expected}");
+        FrameUntil(() => TrainComponent.instance.parked, 3000);
     }
 
     [Fact]

@@ -9,11 +9,6 @@ using Xunit;
 
 public class JobTests2 : Play
 {
-    static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " != " + actual);
-    }
-
     static void Near(Color expected, Color actual)
     {
         Near(new Vector3(expected.r, expected.g, expected.b), new Vector3(actual.r, actual.g, actual.b));
@@ -22,12 +17,6 @@ public class JobTests2 : Play
     static object Var(string blob, string name)
     {
         return Component<BehaviorTree>(blob).GetVariable(name).GetValue();
-    }
-
-    static void FrameUntil(Func<bool> done, int max)
-    {
-        for (int i = 0; i < max && !done(); i++) Engine.Frame();
-        Assert.True(done());
     }
 
     [Fact]

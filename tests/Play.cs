@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -40,6 +41,20 @@ public abstract class Play
         string screen = null;
         foreach (string command in commands) screen = Program.Run(command);
         return screen;
+    }
+
+    /// <summary>
+    /// Runs frames until done holds, at most max of them, and asserts that it holds.
+    /// </summary>
+    protected static void FrameUntil(Func<bool> done, int max)
+    {
+        for (int i = 0; i < max && !done(); i++) Engine.Frame();
+        Assert.True(done());
+    }
+
+    protected static void Near(Vector3 expected, Vector3 actual, float tolerance = 0.01f)
+    {
+        Assert.True(Vector3.Distance(expected, actual) < tolerance, $"{actual} is not at {expected}");
     }
 
     protected static GameObject Object(string name)

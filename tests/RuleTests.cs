@@ -205,7 +205,6 @@ public class RuleTests : Play
         return Field<int>(tree, "m_current") == 1;
     }
 
-    // The nearest free seat is handed out, none when all are taken; a seat frees itself 180 s after Occupy.
     [Fact]
     public void WanderPointsStayInsideTheAreaAtItsHeight()
     {
@@ -222,6 +221,7 @@ public class RuleTests : Play
         Assert.Equal(new Vector3(10, 1, -8), area.LimitWithBounds(new Vector3(15, 7, -20)));
     }
 
+    // The nearest free seat is handed out, none when all are taken; a seat frees itself 180 s after Occupy.
     [Fact]
     public void SeatsGiveTheNearestFreeOneNoneWhenFullAndFreeThemselvesAfter180Seconds()
     {

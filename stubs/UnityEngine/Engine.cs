@@ -103,9 +103,9 @@ namespace UnityEngine
                     g.destroyed = true;
                     foreach (Component c in g.components) c.destroyed = true;
                     objects.Remove(g);
-                    behaviours.RemoveAll(b => b.destroyed);
-                    colliders.RemoveAll(c => c.destroyed);
                 }
+                behaviours.RemoveAll(b => b.destroyed);
+                colliders.RemoveAll(c => c.destroyed);
             }
         }
 
