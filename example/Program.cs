@@ -56,7 +56,8 @@ public static class Program
         {
             case "hold":
                 KeyCode[] keys = args[0].Split('+').Select(k => Enum.Parse<KeyCode>(k, true)).ToArray();
-                for (int i = 0; i < int.Parse(args[1]) && !Engine.quit; i++)
+                int held = int.Parse(args[1]);
+                for (int i = 0; i < held && !Engine.quit; i++)
                 {
                     Input.SetKeys(keys, i == 0);
                     Engine.Frame();
@@ -68,7 +69,8 @@ public static class Program
                 return null;
             case "wait":
                 Input.SetKeys(new KeyCode[0]);
-                for (int i = 0; i < int.Parse(args[0]) && !Engine.quit; i++) Engine.Frame();
+                int frames = int.Parse(args[0]);
+                for (int i = 0; i < frames && !Engine.quit; i++) Engine.Frame();
                 return null;
             case "hover":
                 Engine.hovered = args.Length == 0 ? null : Object(args[0]);
@@ -226,7 +228,7 @@ public static class Program
                 return Format(shared.GetValue());
             default:
                 Type type = value.GetType();
-                if (type.IsClass && type.Namespace == null || type.IsValueType && !type.IsPrimitive && !type.IsEnum && type.Namespace == null)
+                if (type.Namespace == null && !type.IsEnum)
                     return "{" + string.Join(", ", type.GetFields().Select(f => f.Name + ": " + Format(f.GetValue(value)))) + "}";
                 return value.ToString();
         }
