@@ -9,6 +9,6 @@ public class BlobNPC : MonoBehaviour
     /// </summary>
     private void OnDestroy()
     {
-        Destroy(target.gameObject);
+        if (target != null) Destroy(target.gameObject);
     }
 }

@@ -8,7 +8,7 @@ public class CanOpenDoor : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        CharactersWhoCanOpenDoor.instance.AddCharacter(this);
+        if (CharactersWhoCanOpenDoor.instance != null) CharactersWhoCanOpenDoor.instance.AddCharacter(this);
     }
 
     private void Start()

@@ -44,9 +44,9 @@ public class Interactable : MonoBehaviour
         Renderer[] renderers = GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderers.Length; i++)
         {
-            // Reading .material makes a per-renderer instance. A second OnEnable adds existing
-            // keys again, and Dictionary.Add then throws.
-            m_normalMaterials.Add(renderers[i], renderers[i].material);
+            // Reading .material makes a per-renderer instance. A second OnEnable saves the
+            // renderers' current materials over the earlier ones.
+            m_normalMaterials[renderers[i]] = renderers[i].material;
         }
     }
 

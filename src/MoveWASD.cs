@@ -77,7 +77,7 @@ public class MoveWASD : MonoBehaviour
             m_moveData.moveDirection += Vector3.right;
         }
         // Normalizing keeps diagonals from being faster. A zero vector stays zero, and the last
-        // facing is then assigned to forward.
+        // facing is then kept.
         m_moveData.moveDirection.Normalize();
     }
 
@@ -110,7 +110,7 @@ public class MoveWASD : MonoBehaviour
 
     void UpdateRotation()
     {
-        transform.forward = m_moveData.moveDirection;
+        if (m_moveData.moveDirection != Vector3.zero) transform.forward = m_moveData.moveDirection;
     }
 
     void UpdateMove()

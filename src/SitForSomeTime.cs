@@ -57,8 +57,7 @@ public class SitForSomeTime : Action
         }
         animator.Sit(false);
 
-        // This only checks the shared variable object; its value is still used directly.
-        if (eatEmoji != null)
+        if (eatEmoji.Value != null)
         {
             eatEmoji.Value.SetActive(false);
         }

@@ -59,6 +59,15 @@ public class JobTests1 : Play
         Assert.InRange(Vector3.Angle(Conductor.forward, toBlob), 50f, 75f);
         Assert.Equal(-1000, Object("InteractionMarker").transform.position.y);
         Assert.Same(normal, body.sharedMaterial);
+        // Enabled again after its materials changed, it restores the new ones.
+        GameObject blob = Object("Blob1");
+        Component<NPC>("Blob1").StartFade();
+        Material faded = body.sharedMaterial;
+        blob.SetActive(false);
+        blob.SetActive(true);
+        Assert.Contains("selected Blob1", Run("hold W 2"));
+        Run("hold D 2");
+        Assert.Same(faded, body.sharedMaterial);
     }
 
     [Fact]

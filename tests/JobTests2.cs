@@ -121,6 +121,14 @@ public class JobTests2 : Play
     }
 
     [Fact]
+    public void ASeatedPassengerWithoutAnEatEmojiGetsUpAndGoesOn()
+    {
+        Component<BehaviorTree>("Blob2").SetVariableValue("eatEmoji", null);
+        FrameUntil(() => Var("Blob2", "targetVagon") != null, 400);
+        Assert.True(Component<SitSpot>("Wagon2Seat2").free);
+    }
+
+    [Fact]
     public void ExitMarkerFadeAndDuplicatePassengersFollowTheNpc()
     {
         NPC npc = Component<NPC>("Blob1");
