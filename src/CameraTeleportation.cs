@@ -15,10 +15,10 @@ public class CameraTeleportation : MonoBehaviour
     public void Teleport()
     {
         // The virtual camera is off while it is moved, so the move is a jump and not a blend; it
-        // goes 300 units along negative x.
+        // goes back by the same MAX_X_POS as the train and the road.
         m_camera.enabled = false;
         Vector3 pos = m_camera.transform.position;
-        pos.x -= 300.0f;
+        pos.x -= Teleportation.MAX_X_POS;
         m_camera.transform.position = pos;
         m_camera.enabled = true;
     }
