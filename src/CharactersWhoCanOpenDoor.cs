@@ -33,11 +33,11 @@ public class CharactersWhoCanOpenDoor : MonoBehaviour
     public int GetCharacterCountInRadius(Vector3 point, float radius)
     {
         int count = 0;
-        foreach(CanOpenDoor door in m_characters)
+        foreach(CanOpenDoor character in m_characters)
         {
-            Vector3 x = new Vector3(point.x, 0, point.z);
-            Vector3 y = new Vector3(door.transform.position.x, 0, door.transform.position.z);
-            if (Vector3.Distance(x, y) < radius)
+            Vector3 flatPoint = new Vector3(point.x, 0, point.z);
+            Vector3 flatCharacter = new Vector3(character.transform.position.x, 0, character.transform.position.z);
+            if (Vector3.Distance(flatPoint, flatCharacter) < radius)
             {
                 count++;
             }

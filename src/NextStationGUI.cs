@@ -15,13 +15,13 @@ public class NextStationGUI : MonoBehaviour
         // moment.
         ClearStationsElements();
         var stations = Stations.instance.GetStationsExeptCurrent();
-        foreach (var store in stations)
+        foreach (var station in stations)
         {
             // Stations that need ALL_TICKETS are only listed once they are open.
-            if (store.needItemType != ItemType.ALL_TICKETS || store.open)
+            if (station.needItemType != ItemType.ALL_TICKETS || station.open)
             {
                 var elementGO = Instantiate(m_stationElementGUIPref);
-                elementGO.GetComponent<StationElementGUI>().Init(store);
+                elementGO.GetComponent<StationElementGUI>().Init(station);
                 elementGO.transform.parent = m_listOfStations;
                 elementGO.transform.localScale = Vector3.one;
             }

@@ -20,7 +20,7 @@ public class StationCreater : MonoBehaviour
     /// </summary>
     public void CreateNextStation()
     {
-        GameObject stationObj = Instantiate(Stations.instance.GetNextStationDate().pref);
+        GameObject stationObj = Instantiate(Stations.instance.GetNextStationData().pref);
         stationObj.transform.SetParent(transform);
 
         int timeToNextStation = GetTimeToNextStation();

@@ -42,7 +42,7 @@ public class Stations : MonoBehaviour
         currentStation = type;
     }
 
-    public StationData GetNextStationDate()
+    public StationData GetNextStationData()
     {
         // Returns null if no entry matches nextStation, and CreateNextStation would then throw.
         return m_stations.Find(x => x.type == nextStation);
@@ -51,11 +51,11 @@ public class Stations : MonoBehaviour
     /// <summary>
     /// Every station that needs the given item is opened, not just the first one.
     /// </summary>
-    internal void OpenStationWithItem(ItemType m_item)
+    internal void OpenStationWithItem(ItemType item)
     {
         foreach (StationData data in m_stations)
         {
-            if (data.needItemType == m_item)
+            if (data.needItemType == item)
             {
                 // StationData is a class, so this change is made to the stored entry itself.
                 data.open = true;
