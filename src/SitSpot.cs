@@ -9,9 +9,9 @@ public class SitSpot : MonoBehaviour
 
     public bool free { get { return occupiedBy == null; } }
 
-    public void Occupy(GameObject gameObject)
+    public void Occupy(GameObject passenger)
     {
-        occupiedBy = gameObject;
+        occupiedBy = passenger;
         m_autoFreeTimer = AUTO_FREE_TIME;
     }
 

@@ -15,10 +15,10 @@ public class SitSpotsArea : MonoBehaviour
     public SitSpot[] sitSpots;
 
     /// <summary>
-    /// Returns the closest free seat to the given object, or null when every seat is taken. This
+    /// Returns the closest free seat to the given passenger, or null when every seat is taken. This
     /// does not occupy the seat; the caller has to call Occupy.
     /// </summary>
-    public SitSpot GetFreeSitSpot(GameObject gameObject)
+    public SitSpot GetFreeSitSpot(GameObject passenger)
     {
         List<DistanceSitSpot> sitSpots = new List<DistanceSitSpot> { };
         foreach (SitSpot sitSpot in this.sitSpots)
@@ -27,7 +27,7 @@ public class SitSpotsArea : MonoBehaviour
             {
                 sitSpots.Add(new DistanceSitSpot
                 {
-                    distance = Vector3.Distance(gameObject.transform.position, sitSpot.transform.position),
+                    distance = Vector3.Distance(passenger.transform.position, sitSpot.transform.position),
                     spot = sitSpot
                 });
             }

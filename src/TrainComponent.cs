@@ -104,15 +104,15 @@ public class TrainComponent : MonoBehaviour
 		get { return boardingList.Count == 0; }
 	}
 	
-	public void AddBoardingPassenger( GameObject gameObject )
+	public void AddBoardingPassenger( GameObject passenger )
 	{
 		// HashSet ignores duplicates, so one Remove is enough to clear a passenger.
-		boardingList.Add( gameObject );
+		boardingList.Add( passenger );
 	}
 
-	public void RemoveBoardingPassenger( GameObject gameObject )
+	public void RemoveBoardingPassenger( GameObject passenger )
 	{
-		boardingList.Remove( gameObject );
+		boardingList.Remove( passenger );
 	}
 
 	public Transform GetRandomVagon()
