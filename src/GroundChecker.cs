@@ -44,7 +44,7 @@ public class GroundChecker : MonoBehaviour
         // it.
         if (transform.parent == null)
         {
-            transform.parent = trainPart.transform;
+            transform.parent = trainPart;
         }
     }
 

@@ -52,11 +52,8 @@ public class NPC : MonoBehaviour
     public void StartFade()
     {
         // Copying the materials lets one NPC fade without changing others that share them.
-        Material material = Instantiate(meshRenderer.material);
-        meshRenderer.material = material;
-
-        Material material2 = Instantiate(skinnedMesh.material);
-        skinnedMesh.material = material2;
+        meshRenderer.material = Instantiate(meshRenderer.material);
+        skinnedMesh.material = Instantiate(skinnedMesh.material);
     }
 
     public void Fade(float val)

@@ -14,7 +14,7 @@ public class SetTargetAsInsideTrainTransform : Conditional
         // Parents the target to the inside transform so it moves with the train, then snaps it
         // onto that point.
         target.Value.parent = insideTrainTransform.Value;
-        target.Value.transform.position = insideTrainTransform.Value.transform.position;
+        target.Value.position = insideTrainTransform.Value.position;
         return TaskStatus.Success;
     }
 }

@@ -17,7 +17,7 @@ public class SetTargetAsVagonDoorExitPoint : Action
     public override TaskStatus OnUpdate()
     {
         // Requires a prior task to have filled the exit point; it is read without a null check.
-        target.Value.parent = betweeVagonExitPoint.Value.transform;
+        target.Value.parent = betweeVagonExitPoint.Value;
         target.Value.position = betweeVagonExitPoint.Value.position;
 
         return TaskStatus.Success;

@@ -34,7 +34,7 @@ public class SetTargetAsVagonEndPoint : Action
                 return TaskStatus.Failure;
             }
 
-            target.Value.parent = endPoint.transform;
+            target.Value.parent = endPoint;
             target.Value.position = endPoint.position;
 
             return TaskStatus.Success;
